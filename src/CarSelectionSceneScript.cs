@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CarSelectionSceneScript : MonoBehaviour {
 
-	public GUISkin skin_button_prev,skin_button_back,skin_button_play,skin_tapToUnlock;
+	public GUISkin skin_button_prev,skin_button_next,skin_button_back,skin_button_play,skin_tapToUnlock;
 	public Texture2D texture_lock, texture_carselect, texture_background;
 	public GameObject[] cars;
 	/// <summary>
@@ -237,9 +237,20 @@ public class CarSelectionSceneScript : MonoBehaviour {
             Application.LoadLevel("Level Selection Scene");
 		} else if(!texture_loading2.activeSelf){
 			GUI.enabled = enableGUI;
-			// The next-car button depends on this index check, and its body is empty, so only
-			// backward browsing is possible.
 			if(currentIndex!=cars.Length-1){
+				GUI.skin = skin_button_next;
+				if (GUI.Button (new Rect (Screen.width - Utils.getX(10) - Utils.getX(skin_button_next.button.normal.background.width), Utils.getY(180),  Utils.getX(skin_button_next.button.normal.background.width), Utils.getY(skin_button_next.button.normal.background.height)), "")) {
+					Play_ButtonClickSound();
+					time.reset ();
+					previousIndex = currentIndex;
+					currentIndex++;
+					cars [currentIndex].SetActive (true);
+					cars [previousIndex].SetActive (false);
+					isCurrentCarLocked = false;
+					if (PlayerPrefs.GetInt ("car" + (currentIndex + 1), 0) == 0) {
+						isCurrentCarLocked = true;
+					}
+				}
 			}
 			
 			if(currentIndex!=0){
@@ -290,9 +301,10 @@ public class CarSelectionSceneScript : MonoBehaviour {
 					}
 					
 					PlayerPrefs.Save ();
-					// At level 9 and above, pressing play saves the selection but does not load a
-					// scene here.
+					// At level 9 and above, OnGUI loads the level selection once texture_loading2
+					// shows.
 					if (PlayerPrefs.GetInt ("level") >= 9) {
+						texture_loading2.SetActive(true);
 						if (PlayerPrefs.GetInt ("level") > 13) {
 							TextMesh loadingtext = texture_loading2.transform.GetChild(2).GetComponent<TextMesh>();
 						}

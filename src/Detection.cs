@@ -33,11 +33,8 @@ public class Detection : MonoBehaviour {
 			if (Physics.Raycast (transform.position, -forward, out hit, 20)) {
 				if(hit.collider.name=="Parking"&&!GamePlayScript.isCrashed&&!GamePlayScript.isGameOver){
 					Debug.DrawLine (transform.position, hit.point);						
+					// The bar keeps its width while the car stays on the spot, so OnGUI drains it.
 					startDetection=true;
-					// The bar is set to zero width each frame the ray hits the spot, so the first
-					// OnGUI after the car leaves the spot hits the empty branch.
-					start=Time.time;
-					rect1.width=Utils.getX(0);
 				} else {
 					startDetection=false;
 					start=Time.time;

@@ -239,6 +239,10 @@ public class GamePlayScript : MonoBehaviour {
         selectedCar.GetComponent("CarController").SendMessage("isGameStarted", true);
         gameTimer.StartTime();
         isGameStarted = true;
+        coin = GameObject.Find("Coin");
+        coinScript = coin.GetComponent<CoinScript>();
+        coinScript.Coin_Tick += Coin_Tick;
+        coinScript.SetTimer(CreateTimer(CoinDelay_Array[level - 4]));
     }
 
     /// <summary>
@@ -279,7 +283,7 @@ public class GamePlayScript : MonoBehaviour {
         loading.SetActive(true);
         Play_ButtonClickSound();
         gameOverDialog.Hide();
-        Application.LoadLevel("Level" + PlayerPrefs.GetInt("Level"));
+        loadCarUnlockDialog();
     }
 
 	private void Button_Restart_OnClick() {
@@ -627,6 +631,7 @@ public class GamePlayScript : MonoBehaviour {
         int index = int.Parse(selectedCar.name[selectedCar.name.Length-1].ToString());        
         if (index<2 && currentLv>4 && currentLv <= 9) {
             texture_Bike = (Texture2D)Resources.Load("Help/taxi2", typeof(Texture2D));  
+            showHintDialog = true;
         }
         else if (index<3 && currentLv>9) {
             texture_Bike = (Texture2D)Resources.Load("Help/taxi3", typeof(Texture2D));  
@@ -685,8 +690,8 @@ public class GamePlayScript : MonoBehaviour {
     {
         audio.PlayOneShot(sound_coinMixer); 
         PlayerPrefs.SetInt(unlockedName, 1);
-        totalcash -= unlockedCash;
-        totalcoins -= unlockedCoins;
+        totalcash = PlayerPrefs.GetInt("cash") - unlockedCash;
+        totalcoins = PlayerPrefs.GetInt("coins") - unlockedCoins;
         // A negative result is clamped to 0 in both the field and the saved value.
         PlayerPrefs.SetInt("cash", totalcash < 0 ? totalcash = 0 : totalcash);
 		PlayerPrefs.SetInt("coins", totalcoins < 0 ? totalcoins = 0 : totalcoins);
