@@ -75,6 +75,8 @@ public static class Session
 			case "screen":
 				Console.WriteLine("  scene " + Application.loadedLevel + " \"" + Application.loadedLevelName + "\", " + Screen.width + "x" + Screen.height + ", time " + Time.timeSinceLevelLoad.ToString("0.0") + " s");
 				foreach (Drawn d in PlayerLoop.screen) Console.WriteLine("  " + d);
+				foreach (SpriteRenderer r in Camera.main == null ? new SpriteRenderer[0] : UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
+					Console.WriteLine("  sprite " + r.sprite.name + " at " + (Vector2)Camera.main.WorldToScreenPoint(r.transform.position) + " from the bottom left");
 				break;
 			case "show": Show(Find(w[1])); break;
 			case "dialog": PlayerLoop.LoadLevel("dialog " + w[1]); PlayerLoop.Frame(); break;

@@ -132,6 +132,8 @@ namespace UnityEngine
 				return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360), Mathf.Repeat(ey * Mathf.Rad2Deg, 360), Mathf.Repeat(ez * Mathf.Rad2Deg, 360));
 			}
 		}
+
+		public override string ToString() { return "euler " + eulerAngles; }
 	}
 
 	public struct Rect

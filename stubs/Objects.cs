@@ -21,6 +21,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject copy = Copy(((GameObject)original), null);
+			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;
@@ -45,6 +46,12 @@ namespace UnityEngine
 			foreach (Transform child in original.transform.children.ToList())
 				Copy(child.gameObject, t);
 			return copy;
+		}
+
+		/// <summary>The components of that type on active objects.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return PlayerLoop.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 		}
 
 		public override string ToString() { return name; }

@@ -46,6 +46,7 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			touching.Clear();
+			errors.Clear();
 			GUI.hotIndex = -1;
 			if (index < 0) index = Array.IndexOf(levels, name);
 			if (name == null && index >= 0 && index < levels.Length) name = levels[index];
@@ -104,7 +105,9 @@ namespace UnityEngine
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Run(b, method);
 		}
 
-		/// <summary>As in Unity, an exception in a script is printed and the frame goes on.</summary>
+		static HashSet<string> errors = new HashSet<string>();
+
+		/// <summary>As in Unity, an exception in a script is printed (once a scene) and the frame goes on.</summary>
 		static void Run(MonoBehaviour b, string method)
 		{
 			try
@@ -115,7 +118,8 @@ namespace UnityEngine
 			{
 				Exception inner = e;
 				while (inner is System.Reflection.TargetInvocationException) inner = inner.InnerException;
-				Print("exception in " + b.GetType().Name + "." + method + ": " + inner.GetType().Name + ": " + inner.Message);
+				string line = "exception in " + b.GetType().Name + "." + method + ": " + inner.GetType().Name + ": " + inner.Message;
+				if (errors.Add(line)) Print(line);
 			}
 		}
 
