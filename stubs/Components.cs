@@ -30,7 +30,7 @@ namespace UnityEngine
 		public Texture2D background;
 	}
 
-	public enum FontStyle { Normal, Bold }
+	public enum FontStyle { Normal }
 
 	public class GUIStyle
 	{
