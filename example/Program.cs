@@ -86,8 +86,8 @@ public static class Session
 
 	static GameObject Find(string name)
 	{
-		GameObject o = GameObject.Find(name);
-		if (o == null) throw new ArgumentException("no active object named " + name);
+		GameObject o = GameObject.Find(name) ?? PlayerLoop.objects.FirstOrDefault(g => g.name == name);
+		if (o == null) throw new ArgumentException("no object named " + name);
 		return o;
 	}
 

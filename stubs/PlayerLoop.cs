@@ -10,7 +10,8 @@ namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
-		internal static List<GameObject> objects = new List<GameObject>();
+		/// <summary>The loaded scene's objects, active or not.</summary>
+		public static List<GameObject> objects = new List<GameObject>();
 		static List<KeyValuePair<GUI.Pass, Vector2>> events = new List<KeyValuePair<GUI.Pass, Vector2>>();
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
