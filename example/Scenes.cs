@@ -260,14 +260,17 @@ public class DialogHost : MonoBehaviour
 	public void Show(string className)
 	{
 		Type type = typeof(GamePlayScript).Assembly.GetType(className);
-		dialog = Activator.CreateInstance(type);
+		MethodInfo show = type == null ? null : type.GetMethod("Show", Type.EmptyTypes);
+		if (show == null) throw new ArgumentException(className + " is not a dialog class that shows on its own");
+		object shown = Activator.CreateInstance(type);
 		foreach (EventInfo e in type.GetEvents())
-			e.AddEventHandler(dialog, Delegate.CreateDelegate(e.EventHandlerType, new Printer { name = e.Name }, "Fire"));
-		type.GetMethod("Show", Type.EmptyTypes).Invoke(dialog, null);
+			e.AddEventHandler(shown, Delegate.CreateDelegate(e.EventHandlerType, new Printer { name = e.Name }, "Fire"));
+		show.Invoke(shown, null);
+		dialog = shown;
 	}
 
 	void OnGUI()
 	{
-		dialog.GetType().GetMethod("OnGUI").Invoke(dialog, null);
+		if (dialog != null) dialog.GetType().GetMethod("OnGUI").Invoke(dialog, null);
 	}
 }
