@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine API (UnityEngine): physics with no dynamics. A collider is an
 // axis-aligned box from its object's world position and scale; things move only when code or the
-// host moves them. Raycasts hit boxes, and PlayerLoop sends the contact messages each frame.
+// host moves them. Raycasts hit boxes, and PlayerLoop sends the contact messages each frame for
+// pairs with a Rigidbody on at least one side, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
