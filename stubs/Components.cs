@@ -153,14 +153,7 @@ namespace UnityEngine
 
 		public static Camera[] allCameras
 		{
-			get
-			{
-				List<Camera> all = new List<Camera>();
-				foreach (GameObject o in PlayerLoop.objects)
-					foreach (Component c in o.components)
-						if (c is Camera && ((Camera)c).enabled && o.activeInHierarchy) all.Add((Camera)c);
-				return all.ToArray();
-			}
+			get { return System.Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled); }
 		}
 
 		float halfWidth { get { return orthographicSize * Screen.width / Screen.height; } }

@@ -75,8 +75,7 @@ namespace UnityEngine
 	{
 		internal static IEnumerable<Collider> Active()
 		{
-			return PlayerLoop.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components)
-				.OfType<Collider>().Where(c => c.enabled && !(c is WheelCollider));
+			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !(c is WheelCollider));
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hit)

@@ -97,7 +97,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Live()
 		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			return Object.FindObjectsOfType<MonoBehaviour>().ToList();
 		}
 
 		static void Each(string method, List<MonoBehaviour> behaviours)
@@ -136,7 +136,7 @@ namespace UnityEngine
 				Run(b, "Start");
 			}
 			Each("Update", Live());
-			foreach (NavMeshAgent agent in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<NavMeshAgent>().ToList())
+			foreach (NavMeshAgent agent in Object.FindObjectsOfType<NavMeshAgent>())
 				agent.Step();
 			Contacts();
 			Each("LateUpdate", Live());
