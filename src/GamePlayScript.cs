@@ -534,6 +534,7 @@ public class GamePlayScript : MonoBehaviour {
             PlayerPrefs.Save();
             audio.PlayOneShot(sound_fail);
             StopGameObjects(true);
+            isGameOver = true;
             gameOverDialog.Show(val, 0);
             selectedCar.GetComponent("CarController").SendMessage("stopAllSounds");
         }

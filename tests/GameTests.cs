@@ -229,9 +229,9 @@ public class Level : Game
 		Finish("Level6");
 		int time = Pref("ss");
 		Assert.Equal((600 + (int)((30 - time) / 60f * 100) + 100 + 250) * 10, Pref("cash"));
-		GamePlayScript.life = 2;
+		GamePlayScript.life = 0;
 		Finish("Level6");
-		Assert.Equal((600 + (int)((30 - Pref("ss")) / 60f * 100) + 50 + 250) * 10, Pref("cash_level5"));
+		Assert.Equal((600 + (int)((30 - Pref("ss")) / 60f * 100) + 25 + 250) * 10, Pref("cash_level5"));
 	}
 
 	[Fact]
@@ -258,11 +258,15 @@ public class Level : Game
 		Assert.Equal(elapsed, Timer.GetElapsedTime());
 		Do("click resume", "wait 110");
 		Assert.False(Shown("timeup dialog"));
-		Do("wait 10");
+		Do("put taxi1 0 1 40", "wait 10");
 		Assert.True(Shown("timeup dialog"));
 		Assert.Equal("120 sec", PlayerPrefs.GetString("time"));
-		Do("wait 5");
+		Do("wait 5", "key Escape");
 		Assert.Equal(1, PlayerLoop.lines.Count(l => l.Contains("Sounds/fail")));
+		Assert.False(Shown("gamecomplete dialog") || GamePlayScript.isGamePaused);
+		Assert.Equal(0, Pref("cash_level0"));
+		Do("click Button_Menu");
+		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	[Fact]
