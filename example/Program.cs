@@ -60,7 +60,7 @@ public static class Session
 			case "untouch": PlayerLoop.Untouch(int.Parse(w[1])); PlayerLoop.Frame(); break;
 			case "key": PlayerLoop.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); PlayerLoop.Frame(); break;
 			case "platform": PlayerLoop.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1]); break;
-			case "put": Find(w[1]).transform.position = new Vector3(Number(w[2]), Number(w[3]), Number(w[4])); break;
+			case "put": Find(string.Join(" ", w.Skip(1).Take(w.Length - 4))).transform.position = new Vector3(Number(w[w.Length - 3]), Number(w[w.Length - 2]), Number(w[w.Length - 1])); break;
 			case "prefs":
 				foreach (var pref in PlayerLoop.prefs.OrderBy(k => k.Key)) Console.WriteLine("  " + pref.Key + " = " + pref.Value);
 				break;
@@ -78,7 +78,7 @@ public static class Session
 				foreach (SpriteRenderer r in Camera.main == null ? new SpriteRenderer[0] : UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
 					Console.WriteLine("  sprite " + r.sprite.name + " at " + (Vector2)Camera.main.WorldToScreenPoint(r.transform.position) + " from the bottom left");
 				break;
-			case "show": Show(Find(w[1])); break;
+			case "show": Show(Find(string.Join(" ", w.Skip(1)))); break;
 			case "dialog": PlayerLoop.LoadLevel("dialog " + w[1]); PlayerLoop.Frame(); break;
 			default: throw new ArgumentException("unknown command " + w[0]);
 		}

@@ -40,9 +40,10 @@ namespace UnityEngine
 			Record("texture", position, image == null ? "(none)" : image.name, null);
 		}
 
+		/// <summary>Recorded with the part of the texture drawn as its text.</summary>
 		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
 		{
-			Record("texture", position, image == null ? "(none)" : image.name, null);
+			Record("texture", position, image == null ? "(none)" : image.name, string.Format("coords {0:0.##}, {1:0.##}, {2:0.##}x{3:0.##}", texCoords.x, texCoords.y, texCoords.width, texCoords.height));
 		}
 
 		public static void Label(Rect position, string text)

@@ -195,6 +195,10 @@ public class Level : Game
 		Start("Level10");
 		Do("put taxi1 10 1 10", "wait 0.1", "put taxi1 0 1 0", "wait 0.1", "put taxi1 10 1 10", "wait 0.1");
 		Assert.Equal(4, GamePlayScript.life);
+		string frame = PlayerLoop.screen.Single(d => d.name == "GamePlay/lifebar").text;
+		Do("wait 1");
+		Assert.Contains(PlayerLoop.screen, d => d.text == "x 4");
+		Assert.NotEqual(frame, PlayerLoop.screen.Single(d => d.name == "GamePlay/lifebar").text);
 		for (int life = 3; life >= 0; life--)
 		{
 			Do("put taxi1 0 1 0", "wait 0.6", "put taxi1 10 1 10", "wait 0.1");
