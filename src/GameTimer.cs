@@ -2,13 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Run timer. It counts from StartTime with paused spans left out, and when the run time reaches
-/// the duration it ends the run as time up, once.
+/// the duration while the run is live, it ends the run as time up, which sets
+/// GamePlayScript.isGameOver.
 /// </summary>
 public class GameTimer : MonoBehaviour {
 
 	private int duration;
 	private float startTime, pausedAt, pausedTotal;
-	private bool isStarted, isPaused, isTimeUp;
+	private bool isStarted, isPaused;
 
 	public void SetTimeDuration (int seconds) {
 		duration = seconds;
@@ -49,8 +50,7 @@ public class GameTimer : MonoBehaviour {
 	}
 
 	void Update () {
-		if (isStarted && !isTimeUp && !GamePlayScript.isGameOver && GetElapsedTime () >= duration) {
-			isTimeUp = true;
+		if (isStarted && !GamePlayScript.isGameOver && GetElapsedTime () >= duration) {
 			GameObject.FindGameObjectWithTag ("GamePlay").SendMessage ("SetGameOverWithCrash", 2);
 		}
 	}
