@@ -31,6 +31,7 @@ public abstract class Game
 	protected static bool Printed(string text) { return PlayerLoop.lines.Any(l => l.Contains(text)); }
 	protected static bool Shown(string name) { return PlayerLoop.screen.Any(d => d.kind != "label" && d.name.EndsWith(name)); }
 	protected static int Count(string name) { return PlayerLoop.screen.Count(d => d.name == name); }
+	protected static Drawn Drawing(string name) { return PlayerLoop.screen.Single(d => d.name == name); }
 	protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 	protected static T Of<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	protected static WheelCollider Wheel(int n) { return Of<WheelCollider>("wheel" + n); }
@@ -195,10 +196,10 @@ public class Level : Game
 		Start("Level10");
 		Do("put taxi1 10 1 10", "wait 0.1", "put taxi1 0 1 0", "wait 0.1", "put taxi1 10 1 10", "wait 0.1");
 		Assert.Equal(4, GamePlayScript.life);
-		string frame = PlayerLoop.screen.Single(d => d.name == "GamePlay/lifebar").text;
+		string frame = Drawing("GamePlay/lifebar").text;
 		Do("wait 1");
 		Assert.Contains(PlayerLoop.screen, d => d.text == "x 4");
-		Assert.NotEqual(frame, PlayerLoop.screen.Single(d => d.name == "GamePlay/lifebar").text);
+		Assert.NotEqual(frame, Drawing("GamePlay/lifebar").text);
 		for (int life = 3; life >= 0; life--)
 		{
 			Do("put taxi1 0 1 0", "wait 0.6", "put taxi1 10 1 10", "wait 0.1");
@@ -217,7 +218,7 @@ public class Level : Game
 	{
 		Start("Level5");
 		Do("put taxi1 0 1 40", "wait 1");
-		float width = PlayerLoop.screen.Single(d => d.name == "GamePlay/loading2").rect.width;
+		float width = Drawing("GamePlay/loading2").rect.width;
 		Assert.InRange(width, 1, 115);
 		Do("wait 10.5");
 		Assert.True(Shown("gamecomplete dialog") && Shown("Button_Next"));
