@@ -35,7 +35,7 @@ public class PatrolAgent : MonoBehaviour {
 		navAgent.speed = navSpeed;
 		navAgent.autoRepath = true;
 				// Choose the next destination point when the agent gets
-		if (navAgent.remainingDistance == 0)
+		if (!navAgent.pathPending && navAgent.remainingDistance == 0)
 		{
 				// Only an exact zero counts as arrival.
 				GoNextDestination();

@@ -120,20 +120,27 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Walks its object straight toward the destination at speed; remainingDistance is 0 on arrival.</summary>
+	/// <summary>
+	/// Walks its object straight toward the destination at speed; remainingDistance is 0 on arrival.
+	/// A new destination's path is found in the agent's step of the next frame: until then
+	/// pathPending is true and remainingDistance reads 0.
+	/// </summary>
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
 		public bool autoBraking, autoRepath;
 		private Vector3 target;
 		private bool hasTarget;
+		private int askedAt;
 
-		public Vector3 destination { get { return target; } set { target = value; hasTarget = true; } }
-		public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0; } }
+		public Vector3 destination { get { return target; } set { target = value; hasTarget = pathPending = true; askedAt = Time.frameCount; } }
+		public bool pathPending { get; private set; }
+		public float remainingDistance { get { return hasTarget && !pathPending ? Vector3.Distance(transform.position, target) : 0; } }
 
 		internal void Step()
 		{
-			if (hasTarget) transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+			if (pathPending && Time.frameCount > askedAt) pathPending = false;
+			if (hasTarget && !pathPending) transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
 		}
 	}
 
