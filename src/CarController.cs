@@ -402,7 +402,7 @@ public class CarController : MonoBehaviour {
 			// steer
 			GetCollider(0).steerAngle = steer; 
 			GetCollider(1).steerAngle = steer;
-			// While braking, all four wheels brake and the rear motor torque is cut.
+			// While braking, all four wheels brake and their motor torque is cut.
 			if(brake > 0.0f)
 				{
 				
@@ -410,6 +410,8 @@ public class CarController : MonoBehaviour {
 					GetCollider(1).brakeTorque = brake;
 					GetCollider(2).brakeTorque = brake;
 					GetCollider(3).brakeTorque = brake;
+					GetCollider(0).motorTorque = 0.0f;
+					GetCollider(1).motorTorque = 0.0f;
 					GetCollider(2).motorTorque = 0.0f;
 					GetCollider(3).motorTorque = 0.0f;
 				}else{
@@ -477,6 +479,8 @@ public GameObject tank;
 		GetCollider(1).brakeTorque = rigidbody.mass*0.9f;
 		GetCollider(2).brakeTorque = rigidbody.mass*0.9f;
 		GetCollider(3).brakeTorque = rigidbody.mass*0.9f;
+		GetCollider(0).motorTorque = 0.0f;
+		GetCollider(1).motorTorque = 0.0f;
 		GetCollider(2).motorTorque = 0.0f;
 		GetCollider(3).motorTorque = 0.0f;
 	}
