@@ -10,6 +10,6 @@ public class MoveToBus : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Moves speed units every frame, so distance per second grows with frame rate.
-		transform.Translate(transform.forward * speed);
+		transform.Translate(Vector3.forward * speed);
 	}
 }
