@@ -157,9 +157,9 @@ public class Level : Game
 		Assert.All(Enumerable.Range(0, 4), n => Assert.Equal(40, Wheel(n).motorTorque, 3));
 		Do("release", "click Gearlevel", "press Gas", "wait 0.1");
 		Assert.Equal(-40, Wheel(3).motorTorque, 3);
-		Do("release", "press Break");
+		Do("press Break");
 		Assert.All(Enumerable.Range(0, 4), n => Assert.Equal(135, Wheel(n).brakeTorque, 3));
-		Assert.Equal(0, Wheel(2).motorTorque);
+		Assert.All(Enumerable.Range(0, 4), n => Assert.Equal(0, Wheel(n).motorTorque));
 		Do("release");
 		Assert.Equal(0, Wheel(0).brakeTorque);
 		Do("set fourwheeldrive 0", "platform Android");
@@ -349,6 +349,8 @@ public class Level : Game
 			Start("Level6");
 			Do("put taxi1 0 1 20", "wait 0.2", "put taxi1 0 1 40", "wait 11");
 			Assert.Equal(300, Pref("coins"));
+			Assert.Equal(run == 1, Printed("Sounds/CoinGrab"));
+			Do("set sound 1");
 		}
 		Assert.True(Printed("CoinCollisionAnimation"));
 		Start("Level6");
@@ -393,6 +395,11 @@ public class Level : Game
 			if (at != null && !visits.EndsWith(at)) visits += at;
 		}
 		Assert.Contains("point1point2point3point1", visits);
+		Transform bus = GameObject.Find("bus1").transform;
+		bus.rotation = Quaternion.Euler(0, 90, 0);
+		Vector3 from = bus.position;
+		Do("wait 1");
+		Assert.InRange(Vector3.Distance(bus.position - from, new Vector3(3, 0, 0)), 0, 0.01f);
 	}
 }
 
