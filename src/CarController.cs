@@ -49,7 +49,7 @@ public class CarController : MonoBehaviour {
 	public float totalRotation;
 	private bool reachedMaxRotation;
 	private bool isMouseUp;
-	private int platform;
+	private RuntimePlatform platform;
 	public int i;
 	public GameObject lights;
 	public GameObject light1;
@@ -77,7 +77,7 @@ public class CarController : MonoBehaviour {
 		isForwardGear = true;
 		apply_gas = false;
 		apply_brakes = false;
-		platform = (int)Application.platform;
+		platform = Application.platform;
 	
 		carscript = (CarController)transform.GetComponent("CarController");
 
@@ -181,8 +181,8 @@ public class CarController : MonoBehaviour {
 			if(tCount == 0)
 			{
 
-				// For platform codes 11 and 8, having no touches releases both pedals.
-				if(platform == 11 || platform == 8)
+				// On Android and iPhone, having no touches releases both pedals.
+				if(platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
 				{
 					power = 0.0f;
 					brake = 0.0f;
@@ -191,9 +191,9 @@ public class CarController : MonoBehaviour {
 				}
 			}
 			touchDown = false;
-			// The mouse is read only for platform codes 0 and 7; all other platforms use the touch
-			// branch.
-			if(platform == 0 || platform == 7)
+			// The mouse is read only in the OS X and Windows editors; all other platforms use the
+			// touch branch.
+			if(platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor)
 			{
 				ray = hcamera.ScreenPointToRay(Input.mousePosition);
 				if(Physics.Raycast(ray, out hit))

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// On-screen steering wheel at the bottom left. Held by the mouse (platforms 0 and 7, as
-/// CarController reads them) or a touch, it turns with the drag around its centre, up to 270° each
-/// way, and sets the car's steer to the wheel angle over CarController.divider; released, it springs
-/// back to 0.
+/// On-screen steering wheel at the bottom left. Held by the mouse (in the OS X and Windows
+/// editors, as CarController reads it) or a touch, it turns with the drag around its centre, up to
+/// 270° each way, and sets the car's steer to the wheel angle over CarController.divider; released,
+/// it springs back to 0.
 /// </summary>
 public class Rotation : MonoBehaviour {
 
@@ -15,13 +15,14 @@ public class Rotation : MonoBehaviour {
 	public float angle;
 	private bool isPaused, isHeld;
 	private float lastAngle;
-	private int fingerId, platform;
+	private int fingerId;
+	private RuntimePlatform platform;
 	private Rect rect;
 	private Texture2D handleTexture;
 	private CarController car;
 
 	void Start () {
-		platform = (int)Application.platform;
+		platform = Application.platform;
 		car = GetComponent<CarController>();
 		handleTexture = (Texture2D)Resources.Load("handle", typeof(Texture2D));
 		rect = new Rect(Utils.getX(20), Screen.height - Utils.getY(170), Utils.getX(150), Utils.getY(150));
@@ -33,7 +34,7 @@ public class Rotation : MonoBehaviour {
 		}
 		bool down = false, held = false;
 		Vector2 point = new Vector2();
-		if (platform == 0 || platform == 7) {
+		if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor) {
 			down = Input.GetMouseButtonDown(0);
 			held = Input.GetMouseButton(0);
 			point = Input.mousePosition;
