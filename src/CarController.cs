@@ -100,21 +100,18 @@ public class CarController : MonoBehaviour {
 		// Keeps the control's depth and y and pins x a Utils-scaled 70 from the right screen edge.
 		Vector3 inputpos = Camera.main.WorldToScreenPoint(gas.transform.position);
 		inputpos.x = Screen.width - Utils.getX(70);
-		Vector3 temp1  =Camera.main.ScreenToWorldPoint(inputpos);
-		gas.transform.position = temp1;
+		gas.transform.position = Camera.main.ScreenToWorldPoint(inputpos);
 		tank = GameObject.Find("bus1");
 
 		inputpos= Camera.main.WorldToScreenPoint(breakpad.transform.position);
 		inputpos.x = Screen.width - Utils.getX(180);
-		Vector3 position1  =Camera.main.ScreenToWorldPoint(inputpos); 
-		breakpad.transform.position = position1;
+		breakpad.transform.position = Camera.main.ScreenToWorldPoint(inputpos);
 
 		// Looks up an object named "gear", which is separate from the "Gearlevel" object held in
 		// gear.
 		inputpos = Camera.main.WorldToScreenPoint(GameObject.Find("gear").transform.position);
 		inputpos.x = Screen.width - Utils.getX(80);
-		Vector3 position2  =Camera.main.ScreenToWorldPoint(inputpos); 
-		GameObject.Find("gear").transform.position =position2;
+		GameObject.Find("gear").transform.position = Camera.main.ScreenToWorldPoint(inputpos);
 
 		// Uses the last camera named "hcamera"; Update raycasts through it, so it must exist.
 		for(int i = 0; i < Camera.allCameras.Length; i ++)
@@ -128,7 +125,7 @@ public class CarController : MonoBehaviour {
 		divider = 270.0f / PlayerPrefs.GetInt("steer", 10);
 		enginePower = PlayerPrefs.GetInt("engine",30);
 		// A missing key reads as 0, so four-wheel drive is off.
-		isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1? true:false;
+		isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1;
 		sound_carIdle = (AudioClip)Resources.Load("Sounds/Car Idle", typeof(AudioClip));
 		handleTexture = (Texture2D)Resources.Load("handle", typeof(Texture2D));
 
@@ -147,13 +144,13 @@ public class CarController : MonoBehaviour {
 	/// <summary>
 	/// Shows or hides the controls; Update does nothing until this is called with true.
 	/// </summary>
-	public void isGameStarted(bool str)
+	public void isGameStarted(bool started)
 	{
-		isGameStart = str;
-		gas.SetActive(str);
-		breakpad.SetActive (str);
-		gear.SetActive (str);
-		gear_base.SetActive (str);
+		isGameStart = started;
+		gas.SetActive(started);
+		breakpad.SetActive (started);
+		gear.SetActive (started);
+		gear_base.SetActive (started);
 	}
 
     void Update()
@@ -397,7 +394,7 @@ public class CarController : MonoBehaviour {
 
 			// input end
 			// tell the tires to turn
-			power *= enginePower * 1.0f;
+			power *= enginePower;
 
 			// steer
 			GetCollider(0).steerAngle = steer; 
