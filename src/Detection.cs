@@ -16,7 +16,6 @@ public class Detection : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		layerMask = layerMask;
 		startDetection = false;
 		start = Time.time;
 		loading1 = (Texture2D) Resources.Load("GamePlay/loading1", typeof(Texture2D));
@@ -27,10 +26,10 @@ public class Detection : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(!GamePlayScript.isCrashed&&!GamePlayScript.isGameOver&&!GamePlayScript.isGamePaused){
-			Vector3 forward = transform.TransformDirection(Vector3.up);
+			Vector3 up = transform.TransformDirection(Vector3.up);
 			startDetection=false;
 			// Ray length is 20 units along the object's local down axis.
-			if (Physics.Raycast (transform.position, -forward, out hit, 20)) {
+			if (Physics.Raycast (transform.position, -up, out hit, 20)) {
 				if(hit.collider.name=="Parking"&&!GamePlayScript.isCrashed&&!GamePlayScript.isGameOver){
 					Debug.DrawLine (transform.position, hit.point);						
 					// The bar keeps its width while the car stays on the spot, so OnGUI drains it.
