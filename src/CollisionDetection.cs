@@ -8,7 +8,7 @@ public class CollisionDetection : MonoBehaviour {
 
 	private bool isCollided;
 	private bool isCollideEnter;
-	private bool tag;
+	private bool touchesCollider;
 
 	// Use this for initialization
 	void Start () {
@@ -25,9 +25,6 @@ public class CollisionDetection : MonoBehaviour {
 			ContactPoint contact = collision.contacts [i];
 			Debug.Log (contact.thisCollider.name+"     "+contact.thisCollider.tag +"     "+ contact.otherCollider.name+"    "+contact.otherCollider.tag);
 			if (contact.thisCollider.tag == "Collider") {
-				GameObject go;
-				go = GameObject.FindGameObjectWithTag ("GamePlay");
-				
 				isCollideEnter=true;
 				break;
 			}
@@ -51,18 +48,16 @@ public class CollisionDetection : MonoBehaviour {
 			// The flag ends true only if some contact matches; a later non-matching contact would
 			// otherwise overwrite it.
 			if (contact.thisCollider.tag == "Collider") {
-				tag=true;
+				touchesCollider=true;
 				break;
 			}
-			tag=false;
+			touchesCollider=false;
 		}
-		if (tag && !isCollided) {
+		if (touchesCollider && !isCollided) {
 			
-				GameObject go;
-				go = GameObject.FindGameObjectWithTag ("GamePlay");		
 				isCollided = true;
 			
-		} else if(!tag) {
+		} else if(!touchesCollider) {
 			isCollided=false;
 		}
 	}
