@@ -72,7 +72,7 @@ public class GamePlayScript : MonoBehaviour {
     Texture2D texture_dialog_carUnlock;
     Texture2D texture_dialog_carHint;
 
-    Texture2D texture_Bike;
+    Texture2D texture_Car;
 
     Texture2D texture_dialog_sureUnlock;
     Texture2D texture_dialog_useit;
@@ -97,7 +97,7 @@ public class GamePlayScript : MonoBehaviour {
         isGameOver = false;
         isGamePaused = false;
 		isCrashed = false;
-        totalcash = PlayerPrefs.GetInt("cash", 0); ;
+        totalcash = PlayerPrefs.GetInt("cash", 0);
         totalcoins = 0;
         gameTimer.Resume();
         isGameStarted = false;
@@ -123,7 +123,7 @@ public class GamePlayScript : MonoBehaviour {
         Level_WorstTime=new int[]{30,30,30,120,60,30,50,50,55,35,50,50,60,120,120,120,60,60,120,120};
         CoinDelay_Array=new int[]{10,10,10,10,10,17,20,17,18,15,23,21,20,21,30,35,18,20,27,27};  
 
-        levelName = (Texture2D)Resources.Load ("Names/l" + (level - 3), typeof(Texture2D)) as Texture2D;
+        levelName = (Texture2D)Resources.Load ("Names/l" + (level - 3), typeof(Texture2D));
 
         string selectedcar = PlayerPrefs.GetString("selected_car");
 
@@ -160,7 +160,7 @@ public class GamePlayScript : MonoBehaviour {
         gameObject.AddComponent(typeof(AudioSource));
         cars_array = new ArrayList();
 
-        totalcash = PlayerPrefs.GetInt("score", 0); ;
+        totalcash = PlayerPrefs.GetInt("score", 0);
         totalcoins = 0;
         
         // The first car is always marked unlocked.
@@ -214,10 +214,9 @@ public class GamePlayScript : MonoBehaviour {
         {
             var x = loading.transform.localPosition.x;            
             // Rescales the x offset from an 800x480 layout to the current aspect ratio. Example: x
-            // = 100 on 1280x720 gives 100 * 480 / 800 * 1.778 ≈ 106.7. Despite its name, y holds
-            // the new x.
-            float y = (((x * 480)/800) * Screen.width / Screen.height);
-            loading.transform.localPosition = new Vector3(y, loading.transform.localPosition.y, loading.transform.localPosition.z);
+            // = 100 on 1280x720 gives 100 * 480 / 800 * 1.778 ≈ 106.7.
+            float newX = (((x * 480)/800) * Screen.width / Screen.height);
+            loading.transform.localPosition = new Vector3(newX, loading.transform.localPosition.y, loading.transform.localPosition.z);
         }
     }
 
@@ -554,9 +553,9 @@ public class GamePlayScript : MonoBehaviour {
 
     private Timer CreateTimer(int delay_) {
         GameObject obj = (GameObject)GameObject.Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-        Timer timerScipt = (Timer)obj.GetComponent("Timer");
-        timerScipt.SetTimeDuration(delay_);
-        return timerScipt;
+        Timer timerScript = (Timer)obj.GetComponent("Timer");
+        timerScript.SetTimeDuration(delay_);
+        return timerScript;
     }
 
     private GameTimer CreateGameTimer(int delay_) {
@@ -575,7 +574,7 @@ public class GamePlayScript : MonoBehaviour {
         GUI.Label(new Rect(Utils.getX(70), Utils.getY(78), 200, 100), string.Empty + totalcash);
         if (lifebar.IsActive())
         {
-            GUI.Label(new Rect(Utils.getX(630), Utils.getY(57), 200, 100), string.Empty + "x " + life);
+            GUI.Label(new Rect(Utils.getX(630), Utils.getY(57), 200, 100), "x " + life);
         }
         
         GUI.depth = 1;
@@ -622,7 +621,7 @@ public class GamePlayScript : MonoBehaviour {
     }
 
     void LoadHintDialog() {        
-        texture_Bike = null;
+        texture_Car = null;
        
         skin_font_hint = (GUISkin)Resources.Load("GUISkins/Hint/Skin_Font", typeof(GUISkin));
         skin_font_hint.label.fontSize = (int) Utils.getX(20);
@@ -631,15 +630,15 @@ public class GamePlayScript : MonoBehaviour {
         // The last character of the car's name must be a digit, or int.Parse throws.
         int index = int.Parse(selectedCar.name[selectedCar.name.Length-1].ToString());        
         if (index<2 && currentLv>4 && currentLv <= 9) {
-            texture_Bike = (Texture2D)Resources.Load("Help/taxi2", typeof(Texture2D));  
+            texture_Car = (Texture2D)Resources.Load("Help/taxi2", typeof(Texture2D));  
             showHintDialog = true;
         }
         else if (index<3 && currentLv>9) {
-            texture_Bike = (Texture2D)Resources.Load("Help/taxi3", typeof(Texture2D));  
+            texture_Car = (Texture2D)Resources.Load("Help/taxi3", typeof(Texture2D));  
             showHintDialog = true;
         }
         else if (index<4 && currentLv>16){
-            texture_Bike = (Texture2D)Resources.Load("Help/taxi4", typeof(Texture2D));
+            texture_Car = (Texture2D)Resources.Load("Help/taxi4", typeof(Texture2D));
             showHintDialog = true;
         }
 
@@ -674,7 +673,7 @@ public class GamePlayScript : MonoBehaviour {
             button_Dismiss = (GUISkin)Resources.Load("GUISkins/Hint/CarUnlock/Button_Dismiss", typeof(GUISkin));
             button_UseIt = (GUISkin)Resources.Load("GUISkins/Hint/CarUnlock/Button_UseIt", typeof(GUISkin));
             button_Later = (GUISkin)Resources.Load("GUISkins/Hint/CarUnlock/Button_Later", typeof(GUISkin));
-            texture_Bike = (Texture2D)Resources.Load("Help/" + PlayerPrefs.GetString("checkCarUnlock_Name"), typeof(Texture2D));  
+            texture_Car = (Texture2D)Resources.Load("Help/" + PlayerPrefs.GetString("checkCarUnlock_Name"), typeof(Texture2D));  
             unlockedCash = PlayerPrefs.GetInt("checkCarUnlock_Cash");
             unlockedCoins = PlayerPrefs.GetInt("checkCarUnlock_Coins");
             unlockCarDialog = new UnlockCarDialog();
@@ -715,7 +714,7 @@ public class GamePlayScript : MonoBehaviour {
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), bg_transparent);
         if (showUnlockDialog == 1) {            
             GUI.DrawTexture(new Rect(xPos, yPos, Utils.getX(texture_dialog_carUnlock.width), Utils.getY(texture_dialog_carUnlock.height)), texture_dialog_carUnlock);
-            GUI.DrawTexture(new Rect(xPos + Utils.getX(45), yPos + Utils.getY(100), Utils.getX(texture_Bike.width), Utils.getY(texture_Bike.height)), texture_Bike);
+            GUI.DrawTexture(new Rect(xPos + Utils.getX(45), yPos + Utils.getY(100), Utils.getX(texture_Car.width), Utils.getY(texture_Car.height)), texture_Car);
             GUI.skin = button_Dismiss;        
             if (GUI.Button(new Rect(xPos + Utils.getX(240), yPos + Utils.getY(195), Utils.getX(button_Dismiss.button.active.background.width), Utils.getY(button_Dismiss.button.active.background.height)), string.Empty)) {
                 Play_ButtonClickSound();
@@ -766,7 +765,7 @@ public class GamePlayScript : MonoBehaviour {
 
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), bg_transparent);
         GUI.DrawTexture(new Rect(xPos, yPos, Utils.getX(texture_dialog_carHint.width), Utils.getY(texture_dialog_carHint.height)), texture_dialog_carHint);
-        GUI.DrawTexture(new Rect(xPos + Utils.getX(55), yPos + Utils.getY(120), Utils.getX(texture_Bike.width), Utils.getY(texture_Bike.height)), texture_Bike);
+        GUI.DrawTexture(new Rect(xPos + Utils.getX(55), yPos + Utils.getY(120), Utils.getX(texture_Car.width), Utils.getY(texture_Car.height)), texture_Car);
         GUI.skin = button_Ok;
         if (GUI.Button(new Rect(Screen.width / 2 - Utils.getX(button_Ok.button.active.background.width) / 2, yPos+Utils.getY(188), Utils.getX(button_Ok.button.active.background.width), Utils.getY(button_Ok.button.active.background.height)), string.Empty))
         {            
