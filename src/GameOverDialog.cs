@@ -28,7 +28,7 @@ public class GameOverDialog
     private event OnClickEvent mainMenuClicked;
     private event OnClickEvent nextClicked;
     private event OnClickEvent starAudio;
-    private bool flaggg = true;
+    private bool isLevelCountPending = true;
 
     public GameOverDialog()
     {
@@ -136,14 +136,14 @@ public class GameOverDialog
     }
 
     /// <summary>
-    /// The first st slots get the earned texture and the rest get the empty one. With st = 0 every
-    /// slot is empty.
+    /// The first earned slots get the earned texture and the rest get the empty one. With earned = 0
+    /// every slot is empty.
     /// </summary>
-    private void ShowStars(int st)
+    private void ShowStars(int earned)
     {
         int i = 0;
 
-        for (; i < st; i++)
+        for (; i < earned; i++)
         {
             stars[i] = (Texture2D)Resources.Load("Game Over/texture_star1", typeof(Texture2D));
         }
@@ -227,13 +227,13 @@ public class GameOverDialog
             {
                 restartX = Utils.getX(335);
 
-                // OnGUI runs several times per frame, so flaggg keeps this block to a single run.
+                // OnGUI runs several times per frame, so isLevelCountPending keeps this block to a single run.
                 // UnlockedLevel and the 999 bonus change only when UnlockedLevel equals Level, but
                 // Level always goes up by one. The flag resets only on Next, so Restart or Main
                 // Menu leave it false on this instance.
                 if (Application.loadedLevel < 13)
                 {
-                    if (flaggg)
+                    if (isLevelCountPending)
                     {
                         if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
                         {
@@ -242,14 +242,14 @@ public class GameOverDialog
                         }
 
                         PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("Level") + 1);
-                        flaggg = false;
+                        isLevelCountPending = false;
                     }
 
                     GUI.skin = button_next;
 
                     if (GUI.Button(new Rect(Utils.getX(460), Utils.getY(310), Utils.getX(button_next.button.active.background.width), Utils.getY(button_next.button.active.background.height)), string.Empty))
                     {
-                        flaggg = true;
+                        isLevelCountPending = true;
 
                         nextClicked();
                     }
