@@ -12,20 +12,20 @@ public class Button : MonoBehaviour
 	
 	private iTween.EaseType easeType;
 
-    private Action e;
+    private Action clicked;
 
     /// <summary>
-    /// Subscribers are stored in e and run on a click released over the button.
+    /// Subscribers are stored in clicked and run on a click released over the button.
     /// </summary>
     public event Action TouchDown_Click_Event
     {
         add
         {
-            e += value;
+            clicked += value;
         }
         remove
         {
-            e -= value;
+            clicked -= value;
         }
     }
 	
@@ -33,7 +33,7 @@ public class Button : MonoBehaviour
 	{
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 		
-		render =(SpriteRenderer) this.gameObject.GetComponent<SpriteRenderer>().renderer;
+		render = this.gameObject.GetComponent<SpriteRenderer>();
 		
 		if(render!=null)
 		{
@@ -68,9 +68,9 @@ public class Button : MonoBehaviour
 				
 				// Fires when the release is inside; the press does not have to have started
 				// inside.
-				if(createRect().Contains(inputpos) && e!=null)
+				if(createRect().Contains(inputpos) && clicked!=null)
 				{
-					e();
+					clicked();
 				}
 				
 			}
