@@ -19,7 +19,7 @@ public class CoinScript : MonoBehaviour {
 	/// trigger fires.
 	/// </summary>
 	public event OnClickEvent Coin_Tick;
-	public delegate void OnClickEvent(int q);
+	public delegate void OnClickEvent(int coins);
 	
 	AudioClip sound_coinGrab;
 	
