@@ -17,7 +17,7 @@ public class CarSelectionSceneMultiresolution : MonoBehaviour {
 		
 		// Offset by half the screen so a texture anchored at screen centre fills it; for example
 		// 1280×720 gives (-640, -360, 1280, 720).
-		Rect pos = new Rect((float)(-Screen.width/2),(float)(-Screen.height/2),(float)Screen.width, (float)Screen.height);
+		Rect pos = new Rect(-Screen.width/2, -Screen.height/2, Screen.width, Screen.height);
 		
 		
 		texture1.pixelInset= pos;
