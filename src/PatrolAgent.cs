@@ -34,7 +34,7 @@ public class PatrolAgent : MonoBehaviour {
 		// Copied every frame, so inspector changes to navSpeed apply at once.
 		navAgent.speed = navSpeed;
 		navAgent.autoRepath = true;
-				// Choose the next destination point when the agent gets
+				// Choose the next destination point when the agent gets to the current one.
 		if (!navAgent.pathPending && navAgent.remainingDistance == 0)
 		{
 				// Only an exact zero counts as arrival.
