@@ -227,10 +227,10 @@ public class GameOverDialog
             {
                 restartX = Utils.getX(335);
 
-                // OnGUI runs several times per frame, so isLevelCountPending keeps this block to a single run.
-                // UnlockedLevel and the 999 bonus change only when UnlockedLevel equals Level, but
-                // Level always goes up by one. The flag resets only on Next, so Restart or Main
-                // Menu leave it false on this instance.
+                // OnGUI runs several times per frame, so isLevelCountPending keeps this block to a
+                // single run. UnlockedLevel and the 999 bonus change only when UnlockedLevel equals
+                // Level, but Level always goes up by one. The flag resets only on Next, so Restart or
+                // Main Menu leave it false on this instance.
                 if (Application.loadedLevel < 13)
                 {
                     if (isLevelCountPending)
